@@ -423,9 +423,8 @@ public class GamePlayManager: MonoBehaviour
 		// Added to the stored total with no PlayerPrefs.Save here.
 		PlayerPrefs.SetInt(GameConstants.currency,PlayerPrefs.GetInt(GameConstants.currency)+cash);
 		listener.enabled = false;
-		// Logs activeLevel - 1, the level just finished, as nextLevel below increments activeLevel
-		// before any later use.
-		Analytics.LogLevelComplete (GameConstants.activeLevel-1);
+		// Logs the level just finished, before nextLevel below increments activeLevel.
+		Analytics.LogLevelComplete (GameConstants.activeLevel);
 		levelCompletePanel.SetActive (true);
 		GameConstants.isLevelComplete = true;
 		nextLevel ();
