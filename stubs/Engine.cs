@@ -12,7 +12,7 @@ namespace UnityEngine {
 		public string name;
 
 		public static T FindObjectOfType<T> () where T : class {
-			foreach (GameObject go in Engine.objects.ToList ()) {
+			foreach (GameObject go in Engine.objects) {
 				T found = go.activeInHierarchy ? go.GetComponent<T> () : null;
 				if (found != null) return found;
 			}

@@ -107,7 +107,7 @@ public class GamePlayTests : SceneTest {
 		GamePlayManager gpm = Play (1);
 		GameConstants.rateUsCount = 3;
 		DestinationPoint end = Obj ("end").GetComponent<DestinationPoint> ();
-		end.OnTriggerEnter (gpm.player.GetComponent<Collider> ());
+		Engine.SendTrigger (end.gameObject, gpm.player, true);
 		Assert.True (Shown ("finalCam") && gpm.player.GetComponent<Rigidbody> ().isKinematic);
 		Wait (2.9f);
 		Assert.False (GameConstants.isLevelComplete);
@@ -119,6 +119,10 @@ public class GamePlayTests : SceneTest {
 		Assert.Equal (200, PlayerPrefs.GetInt (GameConstants.currency));
 		Assert.Equal (2, PlayerPrefs.GetInt (GameConstants.unlockedLevels));
 		Assert.Equal (2, GameConstants.activeLevel);
+		gpm.toggleComplatePanel (false);
+		Script<Timer> ().timeLeft = 0.1f;
+		Wait (0.2f);
+		Assert.False (GameConstants.isLevelFail || Shown ("levelCompletePanel"));
 		gpm.restartGame ();
 		Frame ();
 		Assert.Equal (1, GameConstants.activeLevel);
