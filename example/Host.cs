@@ -79,7 +79,7 @@ public static class Host {
 	/// <summary>A button press: the first shown script that has a public METHOD taking ARG.</summary>
 	static void Press (string command, string arg) {
 		string[] names = command.Split ('.');
-		foreach (MonoBehaviour script in Engine.objects.Where (go => go.activeInHierarchy).SelectMany (go => go.GetComponents<MonoBehaviour> ()).ToList ()) {
+		foreach (MonoBehaviour script in Engine.Behaviours ().Where (b => b.gameObject.activeInHierarchy)) {
 			if (names.Length > 1 && script.GetType ().Name != names[0]) continue;
 			foreach (MethodInfo method in script.GetType ().GetMethods (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
 				object[] args = method.Name == names[names.Length - 1] ? Arguments (method, arg) : null;

@@ -147,7 +147,7 @@ public static class Scenes {
 	/// or at a placeholder named after the field, one placeholder a name.
 	/// </summary>
 	static void Fill () {
-		foreach (MonoBehaviour script in Engine.objects.ToList ().SelectMany (go => go.GetComponents<MonoBehaviour> ())) {
+		foreach (MonoBehaviour script in Engine.Behaviours ()) {
 			foreach (FieldInfo field in script.GetType ().GetFields ().Where (f => f.GetValue (script) == null)) {
 				Type type = field.FieldType;
 				object value = null;

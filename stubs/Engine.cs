@@ -181,16 +181,17 @@ namespace UnityEngine {
 			if (pendingScene != null) Load (pendingScene);
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour b in Behaviours ()) {
+			List<MonoBehaviour> behaviours = Behaviours ();
+			foreach (MonoBehaviour b in behaviours) {
 				if (!b.awoken && b.gameObject.activeInHierarchy) Wake (b);
 			}
-			foreach (MonoBehaviour b in Behaviours ()) {
+			foreach (MonoBehaviour b in behaviours) {
 				if (!b.started && b.awoken && b.enabled && b.gameObject.activeInHierarchy) {
 					b.started = true;
 					Send (b, "Start");
 				}
 			}
-			foreach (MonoBehaviour b in Behaviours ()) {
+			foreach (MonoBehaviour b in behaviours) {
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy) Send (b, "Update");
 			}
 			keysUp.Clear ();
@@ -201,7 +202,7 @@ namespace UnityEngine {
 			foreach (IEnumerator routine in coroutines.ToList ()) {
 				if (!routine.MoveNext ()) coroutines.Remove (routine);
 			}
-			foreach (MonoBehaviour b in Behaviours ()) {
+			foreach (MonoBehaviour b in behaviours) {
 				if (b.started && b.gameObject.activeInHierarchy) Send (b, "OnAnimatorIK");
 			}
 		}
@@ -226,7 +227,8 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static IEnumerable<MonoBehaviour> Behaviours () {
+		/// <summary>The scene's scripts, in the order their objects were made.</summary>
+		public static List<MonoBehaviour> Behaviours () {
 			return objects.SelectMany (go => go.components.OfType<MonoBehaviour> ()).ToList ();
 		}
 
