@@ -87,11 +87,11 @@ public class CharacterSelection : MonoBehaviour {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 5000) {
 					PlayerPrefs.SetInt (GameConstants.car1, 1);
 					PlayerPrefs.Save ();
-					lockImg.SetActive (false);
 					toggleConfirmationPanel(false);
 					toggleCompletionPanel(false);
 					hideCompletionPanel2();
 					toggleStorePanel(false);
+					lockImg.SetActive (false);
 					unlockBtn.SetActive (false);
 					selectBtn.SetActive (true);
 					priceText.gameObject.SetActive (false);
@@ -103,11 +103,11 @@ public class CharacterSelection : MonoBehaviour {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 10000) {
 					PlayerPrefs.SetInt (GameConstants.car2, 1);
 					PlayerPrefs.Save ();
-					lockImg.SetActive (false);
 					toggleConfirmationPanel(false);
 					toggleCompletionPanel(false);
 					hideCompletionPanel2();
 					toggleStorePanel(false);
+					lockImg.SetActive (false);
 					unlockBtn.SetActive (false);
 					selectBtn.SetActive (true);
 					priceText.gameObject.SetActive (false);
@@ -119,11 +119,11 @@ public class CharacterSelection : MonoBehaviour {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 15000) {
 					PlayerPrefs.SetInt (GameConstants.car3, 1);
 					PlayerPrefs.Save ();
-					lockImg.SetActive (false);
 					toggleConfirmationPanel(false);
 					toggleCompletionPanel(false);
 					hideCompletionPanel2();
 					toggleStorePanel(false);
+					lockImg.SetActive (false);
 					unlockBtn.SetActive (false);
 					selectBtn.SetActive (true);
 					priceText.gameObject.SetActive (false);
@@ -135,11 +135,11 @@ public class CharacterSelection : MonoBehaviour {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 30000) {
 					PlayerPrefs.SetInt (GameConstants.car4, 1);
 					PlayerPrefs.Save ();
-					lockImg.SetActive (false);
 					toggleConfirmationPanel(false);
 					toggleCompletionPanel(false);
 					hideCompletionPanel2();
 					toggleStorePanel(false);
+					lockImg.SetActive (false);
 					unlockBtn.SetActive (false);
 					selectBtn.SetActive (true);
 					priceText.gameObject.SetActive (false);
@@ -151,11 +151,11 @@ public class CharacterSelection : MonoBehaviour {
 				if (PlayerPrefs.GetInt (GameConstants.currency) >= 50000) {
 					PlayerPrefs.SetInt (GameConstants.car5, 1);
 					PlayerPrefs.Save ();
-					lockImg.SetActive (false);
 					toggleConfirmationPanel(false);
 					toggleCompletionPanel(false);
 					hideCompletionPanel2();
 					toggleStorePanel(false);
+					lockImg.SetActive (false);
 					unlockBtn.SetActive (false);
 					selectBtn.SetActive (true);
 					priceText.gameObject.SetActive (false);

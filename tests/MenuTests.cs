@@ -90,7 +90,7 @@ public class MenuTests : SceneTest {
 		selection.unlockCharacter ();
 		Assert.Equal (1, PlayerPrefs.GetInt (GameConstants.car2));
 		Assert.Contains ("car2=1", File.ReadAllText ("playerprefs.txt"));
-		Assert.True (Shown ("selectBtn") && !Shown ("unlockBtn") && !Shown ("completionPanel"));
+		Assert.True (Shown ("selectBtn") && !Shown ("unlockBtn") && !Shown ("completionPanel") && !Shown ("lockImg"));
 		for (int i = 0; i < 4; i++) selection.nextCar ();
 		selection.unlockCharacter ();
 		Assert.True (Shown ("completionPanel2"));
