@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -14,7 +15,7 @@ public static class Host {
 	const float Frame = 1f / 30f;
 
 	public static void Main () {
-		Console.WriteLine ("Commands: METHOD [ARG], Script.METHOD [ARG], key NAME, enter|exit|hit OBJECT [OTHER], wait SECONDS, show, quit");
+		Console.WriteLine ("Commands: METHOD [ARG], Script.METHOD [ARG], key NAME, enter|exit|hit OBJECT [OTHER], wait SECONDS, show [OBJECT], quit");
 		Engine.sceneBuilder = Scenes.Build;
 		SceneManager.LoadScene ("MainMenu");
 		Engine.Step (Frame);
@@ -42,7 +43,8 @@ public static class Host {
 				Application.Quit ();
 				return;
 			case "show":
-				Show ();
+				if (words.Length > 1) Show (string.Join (" ", words.Skip (1)));
+				else Show ();
 				break;
 			case "key":
 				Engine.PressKey (words[1]);
@@ -115,6 +117,47 @@ public static class Host {
 		Console.WriteLine ("shown: " + string.Join (", ", Engine.objects.Where (go => go.activeInHierarchy).Select (go =>
 			go.GetComponent<Text> () == null ? go.name : go.name + " \"" + go.GetComponent<Text> ().text + "\"")));
 		GameObject player = GameObject.FindGameObjectWithTag ("Player");
-		if (player != null) Console.WriteLine ("player at " + player.transform.position + ", heading " + player.transform.eulerAngles.y.ToString ("F0", CultureInfo.InvariantCulture));
+		if (player != null) Console.WriteLine ("player " + Place (player.transform));
+	}
+
+	static string Place (Transform transform) {
+		return "at " + transform.position + ", heading " + transform.eulerAngles.y.ToString ("F0", CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// A shown object's place and parent, and the public fields and properties of each of its
+	/// components as they stand; or the public static fields of a static class.
+	/// </summary>
+	static void Show (string name) {
+		Type type = AppDomain.CurrentDomain.GetAssemblies ().Select (a => a.GetType (name)).FirstOrDefault (t => t != null && t.IsAbstract && t.IsSealed);
+		if (type != null) {
+			Console.WriteLine (name + ": " + string.Join (", ", type.GetFields (BindingFlags.Public | BindingFlags.Static).Select (f => f.Name + "=" + Format (f.GetValue (null)))));
+			return;
+		}
+		GameObject go = Find (name);
+		if (go == null) return;
+		Transform parent = go.transform.parent;
+		Console.WriteLine (name + " " + Place (go.transform) + ", parent " + (parent == null ? "none" : parent.gameObject.name));
+		foreach (Component component in go.GetComponents<Component> ().Where (c => !(c is Transform))) {
+			IEnumerable<string> members = component.GetType ().GetMembers (BindingFlags.Public | BindingFlags.Instance)
+				.Where (m => m.DeclaringType != typeof (Component) && m.DeclaringType != typeof (UnityEngine.Object))
+				.Where (m => m is FieldInfo || m is PropertyInfo p && p.CanRead && p.GetIndexParameters ().Length == 0)
+				.Select (m => m.Name + "=" + Format (m is FieldInfo f ? f.GetValue (component) : ((PropertyInfo)m).GetValue (component)));
+			if (component is Animator animator) {
+				members = members.Concat (animator.bools.Select (b => b.Key + "=" + b.Value))
+					.Concat (animator.weights.Select (w => w.Key + ".weight=" + Format (w.Value)))
+					.Concat (animator.positions.Select (p => p.Key + ".position=" + p.Value));
+			}
+			Console.WriteLine ("  " + component.GetType ().Name + ": " + string.Join (", ", members));
+		}
+	}
+
+	/// <summary>A number invariant, an object by its name, an array by its items.</summary>
+	static string Format (object value) {
+		if (value == null) return "null";
+		if (value is Component component) return component.gameObject.name;
+		if (value is UnityEngine.Object unityObject) return unityObject.name;
+		if (value is Array array) return "[" + string.Join (", ", array.Cast<object> ().Select (Format)) + "]";
+		return Convert.ToString (value, CultureInfo.InvariantCulture);
 	}
 }

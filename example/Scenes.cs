@@ -89,7 +89,11 @@ public static class Scenes {
 
 		GameObject obstacle = Make ("obstacle", null, "obstacle");
 		obstacle.AddComponent<MeshRenderer> ().material = new Material { name = "obstacle" };
-		obstacle.AddComponent<Obstacles> ();
+		obstacle.AddComponent<Obstacles> ().isAnimator = true;
+		obstacle.AddComponent<Animator> ();
+		GameObject finish = Make ("finish", null, "End");
+		finish.AddComponent<MeshRenderer> ().material = new Material { name = "finish" };
+		finish.AddComponent<Obstacles> ();
 		foreach (string zone in new[] { "over", "enter", "exit" }) {
 			Make (zone, null, zone).AddComponent<DestinationPoint> ();
 		}

@@ -166,9 +166,9 @@ namespace UnityEngine {
 
 	public class Animator : Behaviour {
 		public float speed = 1f;
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool> ();
-		readonly Dictionary<AvatarIKGoal, float> weights = new Dictionary<AvatarIKGoal, float> ();
-		readonly Dictionary<AvatarIKGoal, Vector3> positions = new Dictionary<AvatarIKGoal, Vector3> ();
+		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool> ();
+		internal readonly Dictionary<AvatarIKGoal, float> weights = new Dictionary<AvatarIKGoal, float> ();
+		internal readonly Dictionary<AvatarIKGoal, Vector3> positions = new Dictionary<AvatarIKGoal, Vector3> ();
 
 		public void SetBool (string name, bool value) { bools[name] = value; }
 		public bool GetBool (string name) { return bools.ContainsKey (name) && bools[name]; }

@@ -136,6 +136,14 @@ public class GamePlayTests : SceneTest {
 		Assert.Equal (200, PlayerPrefs.GetInt (GameConstants.currency));
 		Assert.Equal (12, PlayerPrefs.GetInt (GameConstants.unlockedLevels));
 		Assert.Equal (11, GameConstants.activeLevel);
+
+		gpm = Play (1);
+		Engine.SendTrigger (Obj ("finish"), gpm.player, true);
+		Assert.True (Shown ("finalCam") && !Shown ("mainCanvas") && gpm.player.GetComponent<Rigidbody> ().isKinematic);
+		Wait (2.9f);
+		Assert.False (GameConstants.isLevelComplete);
+		Assert.Single (Output (() => Wait (3)).Split ('\n'), line => line == "Analytics: level complete 1");
+		Assert.True (GameConstants.isLevelComplete && Shown ("levelCompletePanel") && Shown ("mainCanvas"));
 	}
 
 	[Fact]
@@ -144,6 +152,7 @@ public class GamePlayTests : SceneTest {
 		Engine.SendTrigger (Obj ("obstacle"), gpm.player, true);
 		MeshRenderer obstacle = Obj ("obstacle").GetComponent<MeshRenderer> ();
 		Assert.True (gpm.player.GetComponent<Rigidbody> ().isKinematic && gpm.crashSound.isPlaying);
+		Assert.Equal (0, Obj ("obstacle").GetComponent<Animator> ().speed);
 		Assert.Equal ("materialToRender", obstacle.material.name);
 		Wait (0.6f);
 		Assert.Equal ("obstacle", obstacle.material.name);
