@@ -56,14 +56,15 @@ public class DialogScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reactivates the dialog and hides the HUD; each call schedules its own scaleDown, so fast
-	/// repeated calls can close a newer message early.
+	/// Reactivates the dialog and hides the HUD; each call drops the close still pending from an
+	/// earlier message and schedules its own scaleDown.
 	/// </summary>
 	public void scaleUp(string textToDisplay){
 		gpm.mainCanvas.SetActive (false);
 		gameObject.SetActive (true);
 		dialogText.text = textToDisplay;
 		gameObject.GetComponentInChildren<Animator> ().SetBool ("complete", false);
+		CancelInvoke ();
 		Invoke ("scaleDown", 3.5f);
 	}
 

@@ -63,7 +63,7 @@ public GameObject path;
 			}
 			else
 			{
-				num = Random.Range(0,waypoints.Length);
+				num = Random.Range(0,path.transform.childCount);
 			}
 
 

@@ -102,6 +102,10 @@ namespace UnityEngine {
 			Engine.invokes.Add (new Engine.Pending { target = this, method = methodName, due = Time.time + time });
 		}
 
+		public void CancelInvoke () {
+			Engine.invokes.RemoveAll (p => p.target == this);
+		}
+
 		public void StartCoroutine (IEnumerator routine) {
 			if (routine.MoveNext ()) Engine.coroutines.Add (routine);
 		}
@@ -196,8 +200,7 @@ namespace UnityEngine {
 			}
 			keysUp.Clear ();
 			foreach (Pending p in invokes.Where (p => p.due <= Time.time).OrderBy (p => p.due).ToList ()) {
-				invokes.Remove (p);
-				Send (p.target, p.method);
+				if (invokes.Remove (p)) Send (p.target, p.method);
 			}
 			foreach (IEnumerator routine in coroutines.ToList ()) {
 				if (!routine.MoveNext ()) coroutines.Remove (routine);
