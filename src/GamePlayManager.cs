@@ -234,7 +234,7 @@ public class GamePlayManager: MonoBehaviour
 	public void resumeGame(){
 		// pauseCheck clears 0.4 s after resume, not at once, so other code keeps seeing it for a
 		// moment.
-		Invoke ("testing1", 0.4f);
+		Invoke ("clearPauseCheck", 0.4f);
 		listener.enabled = true;
 		Time.timeScale = 1;
 		updateCheck = true;
@@ -242,7 +242,7 @@ public class GamePlayManager: MonoBehaviour
 
 	}
 
-	public void testing1(){
+	public void clearPauseCheck(){
 		GameConstants.pauseCheck = false;
 	}
 
@@ -296,9 +296,8 @@ public class GamePlayManager: MonoBehaviour
 		}
 		if (GameConstants.activeLevel >= PlayerPrefs.GetInt (GameConstants.unlockedLevels, 0)) {
 			GameConstants.activeLevel++;
-			int temp = GameConstants.activeLevel;
-			Debug.Log ("temp: " + temp);
-			PlayerPrefs.SetInt (GameConstants.unlockedLevels, temp);
+			Debug.Log ("unlockedLevels: " + GameConstants.activeLevel);
+			PlayerPrefs.SetInt (GameConstants.unlockedLevels, GameConstants.activeLevel);
 			PlayerPrefs.Save ();
 		} else {
 			GameConstants.activeLevel++;
