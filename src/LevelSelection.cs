@@ -204,13 +204,13 @@ public class LevelSelection : MonoBehaviour {
 	}
 
     /// <summary>
-    /// This functin checks the level is unlocked or not
+    /// This function checks the level is unlocked or not
     /// </summary>
     /// <returns><c>true</c>, if the level is unlocked, <c>false</c> otherwise.</returns>
-    /// <param name="leveltoCheck">Levelto check.</param>
-	public bool checkIfLocked(int leveltoCheck)
+    /// <param name="levelToCheck">Level to check.</param>
+	public bool checkIfUnlocked(int levelToCheck)
 	{
-		if (leveltoCheck >  PlayerPrefs.GetInt(GameConstants.unlockedLevels,1))
+		if (levelToCheck >  PlayerPrefs.GetInt(GameConstants.unlockedLevels,1))
 		{
 			toggleLockPanel(true);
 			selectBtn.SetActive(false);
@@ -233,9 +233,7 @@ public class LevelSelection : MonoBehaviour {
 	public void selectLevel(int num)
 	{
 		btnSound.Play();
-		bool check= false;
-		check = checkIfLocked(num);
-		if (check)
+		if (checkIfUnlocked(num))
 		{
 			btnPressed=true;
 			GameConstants.activeLevel=num; //here we set the active level
