@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class DestructibleParts : MonoBehaviour {
 	public GameObject[] carParts;
-	int partNum1;
-	int partNum2;
+	int collisionHits;
+	int poleHits;
 	GamePlayManager gpm;
 	// Use this for initialization
 	void Start () {
@@ -23,14 +23,14 @@ public class DestructibleParts : MonoBehaviour {
 		if (gameObject.tag == "part" && other.gameObject.tag == "pole") {
 			// The third pole trigger detaches the part: unparented, solid and physics-driven, and
 			// it adds 100 to parkingCount.
-			if(partNum2 ==2){
+			if(poleHits ==2){
 				gameObject.transform.parent = null;
 				gameObject.GetComponent<MeshCollider> ().isTrigger = false;
 				gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 				GameConstants.hitCount++;
 				GameConstants.parkingCount += 100;
 			}else{
-				partNum2++;
+				poleHits++;
 			}
 		}
 	}
@@ -42,12 +42,12 @@ public class DestructibleParts : MonoBehaviour {
 	public void OnCollisionEnter(Collision other){
 		if (gameObject.tag == "part") {
 			// The third collision detaches it the same way but does not count a hit.
-			if (partNum1 == 2) {
+			if (collisionHits == 2) {
 				gameObject.transform.parent = null;
 				gameObject.GetComponent<MeshCollider> ().isTrigger = false;
 				gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 			} else {
-				partNum1++;
+				collisionHits++;
 			}
 		}
 
