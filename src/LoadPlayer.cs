@@ -12,9 +12,9 @@ public class LoadPlayer : MonoBehaviour {
 	{
 		for (int i = 0; i < objectsToRender.Length; i++)
 		{
-			objectsToRender[i].gameObject.SetActive(false);
+			objectsToRender[i].SetActive(false);
 		}
-		objectsToRender[GameConstants.activeCharacter-1].gameObject.SetActive(true);
+		objectsToRender[GameConstants.activeCharacter-1].SetActive(true);
 	}
 
 	public void loadMaterial()

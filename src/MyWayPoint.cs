@@ -28,7 +28,7 @@ public GameObject path;
 	void Update()
 	{
 
-		float dist = Vector3.Distance(gameObject.transform.position, path.transform.GetChild(num).transform.position);
+		float dist = Vector3.Distance(gameObject.transform.position, path.transform.GetChild(num).position);
 
 		if (go)
 		{
@@ -73,7 +73,7 @@ public GameObject path;
 
 	public void Move()
 	{
-		gameObject.transform.LookAt(path.transform.GetChild(num).transform.position);
+		gameObject.transform.LookAt(path.transform.GetChild(num).position);
 		gameObject.transform.position += gameObject.transform.forward * speed * Time.deltaTime;
 		
 	}
